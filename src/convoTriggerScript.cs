@@ -69,7 +69,7 @@ public class convoTriggerScript : MonoBehaviour
 	void Update ()
 	{
 		// This runs every frame while a choice is pending, so the arrow, cover and option text are
-		// reset each frame until Return is pressed.
+		// reset each frame until Return picks an option.
 		if (doneTalking) { //when conversation is over
 			lineNumber = 0; //and sets line number to the beginning
 			myArrow.SetActive (true); //you can access the arrow
@@ -101,14 +101,13 @@ public class convoTriggerScript : MonoBehaviour
 			
 			myAudioSource.PlayOneShot (selectSound);
 
-			doneTalking = false; //no longer done talking
+			doneTalking = doneTalking && !chooseOptionOne && !chooseOptionTwo; //no longer done talking once an option is picked
 
 			myArrow.SetActive (false); //disable arrow object and option text
 			optionOneText.text = string.Empty; 
 			optionTwoText.text = string.Empty;
 
-			// With neither flag set, no answer runs, the cover stays up and movement stays off
-			// until another trigger or Return.
+			// With neither flag set, no answer runs and the choice comes back on the next frame.
 			if (chooseOptionOne) { //player chose option one
 				StartCoroutine (WriteAnswerText (textStuff, answerWordsOne, WAIT_TIME));
 				chooseOptionOne = false; //and you are no longer making that choice

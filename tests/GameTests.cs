@@ -69,13 +69,16 @@ public class GameTests
 	}
 
 	[Fact]
-	public void ReturnWithNoOptionPickedWritesNoAnswer ()
+	public void ReturnWithNoOptionPickedKeepsTheChoice ()
 	{
 		Play ("space", "up 2", "wait 12", "return", "wait 5");
 		Assert.Equal ("", Text ("Line"));
-		Assert.Equal ("", Text ("Option One"));
-		Assert.NotNull (GameObject.Find ("Cover"));
+		Assert.Equal ("Yes, I can.", Text ("Option One"));
 		Assert.False (Feets.GetComponent<walkScript> ().enabled);
+		foreach (string line in new[] { "up", "return", "wait 5" })
+			Game.Keys (line);
+		Assert.Null (GameObject.Find ("Cover"));
+		Assert.True (Feets.GetComponent<walkScript> ().enabled);
 	}
 
 	[Fact]
