@@ -141,10 +141,10 @@ public class convoTriggerScript : MonoBehaviour
 	/// </summary>
 	IEnumerator WriteText (Text obj, string text, float speed) //conversation coroutine
 	{
-		char[] WhateverIWant = text.ToCharArray ();
+		char[] letters = text.ToCharArray ();
 
-		for (int i = 0; i < WhateverIWant.Length; i++) { //writes the whole dialog string character by character
-			obj.text = obj.text + WhateverIWant [i];
+		for (int i = 0; i < letters.Length; i++) { //writes the whole dialog string character by character
+			obj.text = obj.text + letters [i];
 			myAudioSource.PlayOneShot (talkSound);
 			yield return new WaitForSeconds (speed);
 		}
@@ -180,10 +180,10 @@ public class convoTriggerScript : MonoBehaviour
 	/// </summary>
 	IEnumerator WriteAnswerText (Text obj, string text, float speed) //coroutine for the answer to your dialog option
 	{
-		char[] WhateverIWant = text.ToCharArray ();
+		char[] letters = text.ToCharArray ();
 
-		for (int i = 0; i < WhateverIWant.Length; i++) { //writes character by character
-			obj.text = obj.text + WhateverIWant [i];
+		for (int i = 0; i < letters.Length; i++) { //writes character by character
+			obj.text = obj.text + letters [i];
 			myAudioSource.PlayOneShot (talkSound);
 			yield return new WaitForSeconds (speed);
 		}
